@@ -57,10 +57,16 @@ namespace UnityEngine
 			return new Ray(near, near - transform.position);
 		}
 
-		internal bool Sees(Vector3 point)
+		/// <summary>Whether a corner or the centre of the box is in the view.</summary>
+		internal bool Sees(Bounds b)
 		{
-			Vector3 s = WorldToScreenPoint(point);
-			return s.z > nearClipPlane && s.z < farClipPlane && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
+			for (int i = 0; i < 9; i++)
+			{
+				Vector3 p = i == 8 ? b.center : new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z);
+				Vector3 s = WorldToScreenPoint(p);
+				if (s.z > nearClipPlane && s.z < farClipPlane && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height) return true;
+			}
+			return false;
 		}
 	}
 
@@ -88,10 +94,12 @@ namespace UnityEngine
 
 		internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.zero); }
 
-		/// <summary>Enabled, on an active object, and its centre inside the view of an enabled camera.</summary>
+		internal virtual bool Draws() { return true; }
+
+		/// <summary>Enabled, on an active object, with something to draw, and in the view of an enabled camera.</summary>
 		public bool isVisible
 		{
-			get { return enabled && gameObject.activeInHierarchy && Array.Exists(Camera.allCameras, c => c.Sees(bounds.center)); }
+			get { return enabled && gameObject.activeInHierarchy && Draws() && Array.Exists(Camera.allCameras, c => c.Sees(bounds)); }
 		}
 
 		internal static Bounds WorldBounds(Transform t, Bounds local)
@@ -112,6 +120,8 @@ namespace UnityEngine
 		public Color color = Color.white;
 
 		internal override Bounds LocalBounds() { return sprite != null ? sprite.bounds : base.LocalBounds(); }
+
+		internal override bool Draws() { return sprite != null; }
 	}
 
 	public class MeshRenderer : Renderer
