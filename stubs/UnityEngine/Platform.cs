@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static DeviceOrientation deviceOrientation { get; set; }
 
 		public static int touchCount { get { return sTouches.Length; } }
-		public static Touch GetTouch(int index) { return new Touch { fingerId = index, position = sTouches[index] }; }
+		public static Touch GetTouch(int index) { return new Touch { position = sTouches[index] }; }
 		public static Vector3 mousePosition { get { return sMousePosition; } }
 		public static bool GetMouseButton(int button) { return button == 0 && sMouseDown; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && sMouseDown && !sMousePrevious; }
@@ -130,7 +130,6 @@ namespace UnityEngine
 		/// <summary>The example runs as a development build.</summary>
 		public static bool isDebugBuild { get { return true; } }
 
-		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine(message); }
 	}
 
