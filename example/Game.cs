@@ -156,7 +156,8 @@ public class Game
 		string line = string.Format(CultureInfo.InvariantCulture, "{0} at {1:F0} {2:F0}", t.name, screen.x, screen.y);
 		if (!t.gameObject.activeSelf) line += ", inactive";
 		Animator animator = t.GetComponent<Animator>();
-		if (animator != null && (animator.currentStateName ?? animator.lastTrigger) != null) line += ", " + (animator.currentStateName ?? animator.lastTrigger);
+		string state = animator != null ? animator.currentStateName ?? animator.lastTrigger : null;
+		if (state != null) line += ", " + state;
 		Cloud cloud = t.GetComponent<Cloud>();
 		if (cloud != null) line += ", " + cloud.type + (t.GetComponentInChildren<ParticleSystem>().isPlaying ? ", raining" : "");
 		AudioSource audio = t.GetComponent<AudioSource>();

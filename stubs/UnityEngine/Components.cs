@@ -254,8 +254,9 @@ namespace UnityEngine
 				Transform t = box.transform;
 				Vector3 scale = t.lossyScale;
 				if (box.gameObject.layer == IgnoreRaycastLayer || scale.x == 0 || scale.y == 0 || scale.z == 0) continue;
-				Vector3 o = t.InverseTransformPoint(ray.origin) - box.center;
-				Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - t.InverseTransformPoint(ray.origin);
+				Vector3 origin = t.InverseTransformPoint(ray.origin);
+				Vector3 o = origin - box.center;
+				Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - origin;
 				float enter = float.MinValue, exit = float.MaxValue;
 				bool miss = false;
 				for (int axis = 0; axis < 3 && !miss; axis++)

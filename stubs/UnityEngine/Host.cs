@@ -15,7 +15,6 @@ namespace UnityEngine
 		static List<Coroutine> sCoroutines = new List<Coroutine>();
 		static List<Object> sPendingDestroy = new List<Object>();
 		static Dictionary<Type, Dictionary<string, MethodInfo>> sMessages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-		static int sSeq;
 		static bool sInEndOfFrame;
 
 		/// <summary>Exceptions thrown by the game's code; each is also printed, and the frame goes on as in Unity.</summary>
@@ -73,7 +72,6 @@ namespace UnityEngine
 
 		internal static void OnComponentAdded(Component c)
 		{
-			c.mSeq = ++sSeq;
 			if (c is MonoBehaviour) sBehaviours.Add((MonoBehaviour)c);
 			if (c.mGameObject.activeInHierarchy) Wake(c);
 		}
@@ -110,26 +108,25 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>OnDisable, and the end of its coroutines, for a component whose object became inactive.</summary>
 		static void Sleep(Component c)
 		{
-			Behaviour b = c as Behaviour;
-			if (b != null && b.mEnableCalled)
-			{
-				b.mEnableCalled = false;
-				Call(b, "OnDisable");
-			}
+			if (c is Behaviour) Disable((Behaviour)c);
 			if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
+		}
+
+		static void Disable(Behaviour b)
+		{
+			if (!b.mEnableCalled) return;
+			b.mEnableCalled = false;
+			Call(b, "OnDisable");
 		}
 
 		internal static void OnEnabledChanged(Behaviour b)
 		{
 			if (!b.mAwoken || !b.mGameObject.activeInHierarchy) return;
 			if (b.mEnabled) Wake(b);
-			else if (b.mEnableCalled)
-			{
-				b.mEnableCalled = false;
-				Call(b, "OnDisable");
-			}
+			else Disable(b);
 		}
 
 		/// <summary>Start once, before the first Update, in the order the components were created.</summary>

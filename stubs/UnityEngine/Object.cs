@@ -197,7 +197,6 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject mGameObject;
-		internal int mSeq;
 		internal bool mAwoken;
 
 		public GameObject gameObject { get { return mGameObject; } }
