@@ -296,7 +296,7 @@ public class WorldCreator : MonoBehaviour {
 		windyness = UnityEngine.Random.Range (0.33f, 1.25f);
 		// Random.Range with ints excludes the upper bound, so the big grid loses one column half
 		// the time; the small grid's width and height each change by -1 or 0.
-		Fill ( ObjectsPool_Big_Base, ObjectsPool_Big_RuntimeCopy, WeightsPool_Big_RuntimeCopy, InstancesPool_Big_RuntimeCopy, GridSize_Big + new Vector2( UnityEngine.Random.Range(-1,0), 0), core, false );
+		Fill ( ObjectsPool_Big_Base, ObjectsPool_Big_RuntimeCopy, WeightsPool_Big_RuntimeCopy, InstancesPool_Big_RuntimeCopy, GridSize_Big + new Vector2( UnityEngine.Random.Range(-1,1), 0), core, false );
 		Fill ( ObjectsPool_Small_Base, ObjectsPool_Small_RuntimeCopy, WeightsPool_Small_RuntimeCopy, InstancesPool_Small_RuntimeCopy, GridSize_Small + new Vector2( UnityEngine.Random.Range(-1,1), UnityEngine.Random.Range(-1,1)), outer, true );
 
 		SpawnSheep( SheepAmount );

@@ -105,6 +105,20 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void WorldCreator_TheBigGridLosesAColumnOnlySomeOfTheTime()
+	{
+		LaunchPlayed();
+		HashSet<int> counts = new HashSet<int>();
+		for (int i = 0; i < 12; i++)
+		{
+			Send("UIPanel", "OnFarmButton");
+			Game.Wait(0.1f);
+			counts.Add(WorldObjects().Count(t => !t.name.StartsWith("Sheep")));
+		}
+		Assert.Equal(new[] { 4, 6 }, counts.OrderBy(c => c));
+	}
+
+	[Fact]
 	public void TouchTest_AShortMoveIsATapAndALongerOneADrag()
 	{
 		LaunchPlayed();
