@@ -132,12 +132,27 @@ public class Game
 			open.Add("BlockPanel (" + (Scene.Find("Portrait").activeSelf ? "portrait" : "landscape") + ")");
 		}
 		s.AppendLine("panels: " + (open.Count > 0 ? string.Join(", ", open) : "none") + (Scene.MainCamera.farClipPlane < 1 ? "; the world is hidden" : ""));
+		foreach (string panel in open)
+		{
+			foreach (Text label in Scene.Find(panel.Split(' ')[0]).GetComponentsInChildren<Text>())
+			{
+				Outline outline = label.GetComponent<Outline>();
+				s.AppendLine("  label " + label.name + ": " + label.text + " (" + (label.font != null ? label.font.name : "no font") + (outline != null && outline.enabled ? ", outline)" : ", no outline)"));
+			}
+		}
 		s.AppendLine("shots: " + Text("Counter") + "; watch ad: " + Text("From") + " -> " + Text("To"));
 		string[] themes = { "Farm", "Pirate", "Western" };
 		int theme = WorldCreator.activeScenario;
 		AudioSource music = Scene.World.GetComponent<AudioSource>();
 		s.AppendLine("theme: " + (theme < 0 ? "none" : themes[theme] + ", selected button " + Array.Find(themes, t => Scene.Find("Button_" + t).GetComponent<Image>().sprite.name == t + "Button_Selected"))
 			+ "; music: " + (music.isPlaying ? music.clip.name + " at volume " + (music.volume * AudioListener.volume).ToString("F2", CultureInfo.InvariantCulture) : "none"));
+		List<string> sounds = new List<string>();
+		foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+		{
+			if (source.isPlaying) sounds.Add(source.clip.name);
+		}
+		s.AppendLine("sounds: " + (sounds.Count > 0 ? string.Join(", ", sounds) : "none"));
+		s.AppendLine("gravity: " + Point(Physics.gravity));
 		foreach (string area in new[] { "_Core", "_Outer" })
 		{
 			foreach (Transform t in Scene.World.transform.Find(area))
@@ -145,8 +160,17 @@ public class Game
 				s.AppendLine("  " + Describe(t));
 			}
 		}
+		foreach (KeyValuePair<string, string> markers in new Dictionary<string, string> { { "Landmarks", "landmark" }, { "RegionPoints", "face point" } })
+		{
+			foreach (Transform t in Scene.Find(markers.Key).transform)
+			{
+				if (t.gameObject.activeSelf && t.localScale != Vector3.zero) s.AppendLine("  " + markers.Value + " at " + Point(t.position));
+			}
+		}
 		return s.ToString();
 	}
+
+	static string Point(Vector3 p) { return string.Format(CultureInfo.InvariantCulture, "{0:F2} {1:F2} {2:F2}", p.x, p.y, p.z); }
 
 	string Text(string name) { return Scene.Find(name).GetComponent<Text>().text; }
 
