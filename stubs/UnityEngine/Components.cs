@@ -345,11 +345,12 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
+		float mVolume = 1f;
 		bool mPlaying;
 		float mStartTime;
 		/// <summary>Host: the last clip played with PlayOneShot.</summary>
 		public AudioClip lastOneShot { get; private set; }
+		public float volume { get { return mVolume; } set { mVolume = Mathf.Clamp01(value); } }
 
 		public bool isPlaying
 		{
