@@ -143,6 +143,8 @@ public class RuleTests : GameTest
 		Assert.Equal(7, Utility.GetIntegerProperty("f", data, 7));
 		Assert.Equal(7, Utility.GetIntegerProperty("missing", data, 7));
 		Assert.Equal(3.5f, Utility.GetFloatProperty("f", data, 1));
+		SetCulture("de-DE");
+		Assert.Equal(3.5f, Utility.GetFloatProperty("f", data, 1));
 		Assert.Equal(1, Utility.GetFloatProperty("text", data, 1));
 		Assert.True(Utility.GetBooleanProperty("b", data, false));
 		Assert.True(Utility.GetBooleanProperty("yes", data, true));

@@ -106,9 +106,8 @@ namespace galrerel
 			float value = 0;
 			try
 			{
-				// Convert.ToSingle uses the current culture, so "1.5" may fail to parse under a
-				// comma-decimal locale and fall back to the default.
-				value = Convert.ToSingle(stringValue);
+				// The invariant culture reads "1.5" alike under every locale.
+				value = Convert.ToSingle(stringValue, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch(Exception) 
 			{
