@@ -505,6 +505,18 @@ public class JobTests : GameTest
 		ads.SetBackendData("Meta", "backend.2", "Unweighted");
 		ads.SetBackendData("Meta", "Empty.weight", "1");
 		ads.SetBackendData("Meta", "Filled.weight", "1");
+		// Twice a network without fill and once a filled one: wherever the shuffle puts them, the filled one is found.
+		for (int i = 0; i < 30; i++)
+		{
+			ads.CreateModule("Dry" + i, "testnet", Platform.ALL);
+			ads.CreateModule("Wet" + i, "testnet", Platform.ALL);
+			ads.SetBackendData("Wet" + i, "fill", "yes");
+			ads.CreateModule("Shuffled" + i, "metaconfig", Platform.ALL);
+			ads.SetBackendData("Shuffled" + i, "backend.0", "Dry" + i);
+			ads.SetBackendData("Shuffled" + i, "backend.1", "Wet" + i);
+			ads.SetBackendData("Shuffled" + i, "Dry" + i + ".weight", "2");
+			ads.SetBackendData("Shuffled" + i, "Wet" + i + ".weight", "1");
+		}
 		Recorder recorder = new Recorder();
 		ads.AddDelegate(recorder, "Meta");
 		ads.Init();
@@ -515,5 +527,10 @@ public class JobTests : GameTest
 		Assert.True(ads.IsInterstitialReady("Meta"));
 		Assert.Contains("Empty", TestNetwork.Requests);
 		Assert.DoesNotContain("Unweighted", TestNetwork.Requests);
+		for (int i = 0; i < 30; i++)
+		{
+			ads.RequestInterstitial("Shuffled" + i);
+			Assert.True(ads.IsInterstitialReady("Shuffled" + i));
+		}
 	}
 }

@@ -257,11 +257,11 @@ public class InterstitialBackendMetaConfig : InterstitialConnector, Interstitial
 		{
 			mBackendIndex = 0;
 		}
-		// Only the positions from mBackendIndex to the end are searched, with no wrap-around, so
-		// networks earlier in the list are skipped for this pass.
-		for (int i = mBackendIndex; i < size; i++)
+		// The search starts at mBackendIndex and wraps around, so every network in the list is
+		// considered.
+		for (int i = 0; i < size; i++)
 		{
-			mCurrentBackend = mBackendList[i];
+			mCurrentBackend = mBackendList[(mBackendIndex + i) % size];
 			if (mFailedItems.Contains(mCurrentBackend))
 			{
 				continue;
