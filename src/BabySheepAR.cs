@@ -108,7 +108,7 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		if (SpawnTimer <= 2.5f)
 		{
 			SpawnTimer += Time.deltaTime * 2f;
-			base.transform.localScale = myFinalSize * WorldCreator.Instance.SpawnTween.Evaluate(SpawnTimer);
+			base.transform.localScale = Vector3.Scale(myFinalSize, new Vector3(Mathf.Sign(base.transform.localScale.x), 1f, 1f)) * WorldCreator.Instance.SpawnTween.Evaluate(SpawnTimer);
 		}
 	}
 
@@ -213,7 +213,7 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 
 	public void HitByThunder()
 	{
-		StopAllCoroutines();
+		Sheep_StopAllCoroutine();
 		StartCoroutine(OnHitByThunder());
 	}
 
@@ -294,11 +294,11 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		// further along z.
 		Vector3 vector = new Vector3((!(base.transform.localPosition.x < targetTransform.localPosition.x)) ? 0.75f : (-0.75f), 0f, 0.4f);
 		Vector3 vector2 = targetTransform.localPosition + vector;
+		vector2.y = 0f;
+		yield return StartCoroutine(MoveToTarget(vector2));
 		// Target is set to the grass itself so the facing check after arriving turns the sheep
 		// towards it.
 		myCurrentTarget = targetTransform.localPosition;
-		vector2.y = 0f;
-		yield return StartCoroutine(MoveToTarget(vector2));
 		if (SheepNotAlignedWithDirection())
 		{
 			yield return StartCoroutine(TurnAround());
@@ -425,9 +425,10 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 
 	private void Sheep_StopAllCoroutine()
 	{
-		// Cleared together with stopping coroutines, since a stopped MoveToTarget never reaches
-		// its own reset.
+		// Cleared together with stopping coroutines, since a stopped MoveToTarget or TurnAround
+		// never reaches its own reset.
 		MoveToTargetCoroutineRunning = false;
+		isTurning = false;
 		StopAllCoroutines();
 	}
 

@@ -45,7 +45,7 @@ public class CanvasController : MonoBehaviour {
             float screenDif = Screen.height - screenHeight;
             float adjustValue = GetComponent<CanvasScaler>().referenceResolution.y / Screen.height;
             RectTransform rt = UIPanel.GetComponent<RectTransform>(); 
-            rt.localPosition += new Vector3(rt.localPosition.x, (adjustValue * screenDif) / 2, rt.localPosition.z);
+            rt.localPosition += new Vector3(0, (adjustValue * screenDif) / 2, 0);
             screenHeight = Screen.height;
             correctedAspect = true;
         }

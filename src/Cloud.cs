@@ -303,9 +303,8 @@ public class Cloud : MonoBehaviour, IReceiver
 	{
 		//only do this if renderer is visible - otherwise dont check...
 		yield return new WaitForSeconds(delay);
-		// The visibility check uses the first SpriteRenderer under the parent, not necessarily
-		// this cloud's own sprite.
-		if (transform.parent.GetComponentInChildren<SpriteRenderer>().isVisible)
+		// The visibility check uses this cloud's own sprite.
+		if (sprite.isVisible)
 		{
 			RainPS.loop = false;
 			RainPS.startDelay = 0.2f;

@@ -9,7 +9,7 @@ public class DrawOrderAdjuster: MonoBehaviour
 {
 	/// <summary>
 	/// Shared counter hands each instance a slot in zBuffer; only five slots exist, so a sixth
-	/// instance's Start indexes past the array.
+	/// instance, or one started after a scene reload, shares a slot with an earlier one.
 	/// </summary>
 	static int id = -1;
 	int mid;
@@ -22,7 +22,7 @@ public class DrawOrderAdjuster: MonoBehaviour
 	}
 
 	void Start() {
-		id++;
+		id = (id + 1) % zBuffer.Length;
 		mid = id;
 		zBuffer[mid] = float.MaxValue;
 	}

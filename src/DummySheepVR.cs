@@ -89,7 +89,7 @@ public class DummySheepVR : MonoBehaviour, IReceiver {
 
 		// This cancels whatever chain was running, so that walking or eating cannot override the
 		// strike sequence.
-		StopAllCoroutines ();
+		Sheep_StopAllCoroutine ();
 		StartCoroutine (OnHitByThunder ());
 	}
 
@@ -164,9 +164,9 @@ public class DummySheepVR : MonoBehaviour, IReceiver {
 		if (SpawnTimer <= 2.5f)
 		{
 			SpawnTimer += Time.deltaTime * 2.0f;
-			// The tween overwrites localScale, so a TurnAround mirror flip made during spawn-in is
-			// lost. The sign of scale.x is what records facing.
-			transform.localScale = myFinalSize * WorldCreator.Instance.SpawnTween.Evaluate (SpawnTimer);
+			// The tween keeps the sign of scale.x, which records facing, so a TurnAround mirror flip
+			// made during spawn-in stays.
+			transform.localScale = Vector3.Scale (myFinalSize, new Vector3 (Mathf.Sign (transform.localScale.x), 1, 1)) * WorldCreator.Instance.SpawnTween.Evaluate (SpawnTimer);
 		}
 	}
 	
@@ -429,12 +429,12 @@ public class DummySheepVR : MonoBehaviour, IReceiver {
 		Vector3 offset = new Vector3(transform.localPosition.x < targetTransform.localPosition.x ? -0.75f : 0.75f,0,0.4f);
 		
 		Vector3 target = targetTransform.localPosition + offset;
-		// Facing is judged against the grass itself, not the standing spot.
-		myCurrentTarget = targetTransform.localPosition;
 		target.y = 0;
 
 		yield return StartCoroutine(MoveToTarget(target));
 
+		// Facing is judged against the grass itself, not the standing spot.
+		myCurrentTarget = targetTransform.localPosition;
 		if(SheepNotAlignedWithDirection())
 		{
 			yield return StartCoroutine(TurnAround());
@@ -602,6 +602,7 @@ public class DummySheepVR : MonoBehaviour, IReceiver {
 	private void Sheep_StopAllCoroutine()
 	{
 		MoveToTargetCoroutineRunning = false;
+		isTurning = false;
 		StopAllCoroutines();
 	}
 

@@ -35,7 +35,9 @@ public class EarMesh: MonoBehaviour {
 	}
 
 	void Start () {
-		mesh = new Mesh();
+		if (!mesh) {
+			mesh = new Mesh();
+		}
 		GetComponent<MeshFilter>().mesh = mesh;
 		Rebuild();
 

@@ -40,14 +40,18 @@ public class LandmarksController : MonoBehaviour
 				for(int i = 0; i < landmarkCount; i++)
 				{
 					Vector3 pos = Client.RecognitionResult.Landmarks[i].Position;
-					// Markers are created only in debug builds. In a release build with an empty
-					// list, indexing landmarkList[i] throws.
+					// Markers are created only in debug builds. In a release build there are none to
+					// place.
 					if(i >= landmarkList.Count && Debug.isDebugBuild)
 					{
 						GameObject go = (GameObject)Instantiate(LandmarkObject);
 			            go.transform.parent = this.transform;
 			            go.SetActive(true);
 			            landmarkList.Add(go);
+					}
+					if(i >= landmarkList.Count)
+					{
+						break;
 					}
 					// Landmark positions are in tracker units and scaled by WorldScale into scene
 					// space.

@@ -24,8 +24,8 @@ public class PanelAnimator : MonoBehaviour {
         if (!finished) return;
 
         if (instant) {
-            rt.localScale = Vector3.one * targSize;
             gameObject.SetActive(true);
+            rt.localScale = Vector3.one * targSize;
         } else {
             finished = false;
             time = 0;

@@ -12,14 +12,18 @@ public class PlayAnimationOnTouch : MonoBehaviour, IReceiver {
 	private Animator animator;
 	[SerializeField]
 	private AudioSource sound;
+	private IEnumerator anim;
 	
   public void OnReceiveMessage(GameObject sender, string message, float[] param)
     {
         if (message == "TouchHit")
         {
 			// A new tap restarts the delayed trigger.
-			StopCoroutine(StartAnim());
-			StartCoroutine(StartAnim());
+			if (anim != null)
+			{
+				StopCoroutine(anim);
+			}
+			StartCoroutine(anim = StartAnim());
 		}
     }
 	

@@ -7,6 +7,7 @@ public class PluginManager : MonoBehaviour, DialogManager.Delegate, Interstitial
     public static PluginManager Instance = null;
     public bool? adReady = null;
     private float LastRequestCoroutineResetTimeStamp;
+    private IEnumerator requestAdRoutine;
 
     void Awake() {
         Instance = this;
@@ -30,8 +31,10 @@ public class PluginManager : MonoBehaviour, DialogManager.Delegate, Interstitial
 
     public void RestartRequestCoroutine() {
         LastRequestCoroutineResetTimeStamp = Time.realtimeSinceStartup;
-        StopCoroutine(RequestAdCoroutine());
-        StartCoroutine(RequestAdCoroutine());
+        if (requestAdRoutine != null) {
+            StopCoroutine(requestAdRoutine);
+        }
+        StartCoroutine(requestAdRoutine = RequestAdCoroutine());
     }
 
 
@@ -50,7 +53,7 @@ public class PluginManager : MonoBehaviour, DialogManager.Delegate, Interstitial
         float waitTime = Mathf.Clamp(Time.realtimeSinceStartup - LastRequestCoroutineResetTimeStamp, 3, 300);
 
         yield return new WaitForSeconds(waitTime);
-        StartCoroutine(RequestAdCoroutine());
+        StartCoroutine(requestAdRoutine = RequestAdCoroutine());
     }
 
     public void ShowAd() {

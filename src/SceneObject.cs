@@ -176,8 +176,8 @@ public class SceneObject : MonoBehaviour, IReceiver {
 
 	public void PlayAnimation()
 	{
-        // A new tap is ignored while a bounce is still running.
-        if (this.isSheep || timer < 3)
+        // A new tap is ignored while a bounce or the spawn pop-in is still running.
+        if (this.isSheep || timer < 3 || SpawnTimer < 3)
             return;
 		int i = 0;
 		// The current scales are captured again on each tap, so the bounce is relative to the size

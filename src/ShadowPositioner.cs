@@ -77,9 +77,10 @@ public class ShadowPositioner : MonoBehaviour {
 
         // The first LookAtCamera among the siblings drives the shadow's scale, so the shadow grows
         // along with the spawn pop-in.
-        this.ScaleEffector = this.transform.parent.GetComponentInChildren<LookAtCamera>().transform;
-        if (ScaleEffector)
+        LookAtCamera effector = this.transform.parent.GetComponentInChildren<LookAtCamera>();
+        if (effector)
         {
+            this.ScaleEffector = effector.transform;
             this.scaleEffectorDefaultScale = this.ScaleEffector.transform.localScale;
         }
 	}
@@ -124,7 +125,7 @@ public class ShadowPositioner : MonoBehaviour {
         
         // The shadow follows the effector only while the effector differs from its default scale.
         // Once they match again, following stops for good.
-        if (!finishedAnim && this.ScaleEffector && this.ScaleEffector.localScale != this.scaleEffectorDefaultScale && !(isSheep || isBabySheep))
+        if (!finishedAnim && this.ScaleEffector && (this.ScaleEffector.localScale != this.scaleEffectorDefaultScale || firstframe) && !(isSheep || isBabySheep))
         {
             // The shadow is held at zero for one extra frame before it starts following.
             if (!firstframe)

@@ -13,7 +13,7 @@ public class SpriteSheetSwitcher : MonoBehaviour {
 
         SpriteRenderer[] renderers = GetComponentsInChildren<SpriteRenderer>();
         foreach (SpriteRenderer renderer in renderers) {
-            Sprite s = System.Array.Find(newSprites, (item) => item.name == renderer.sprite.name);
+            Sprite s = System.Array.Find(newSprites, (item) => renderer.sprite && item.name == renderer.sprite.name);
             if (s) {
                 renderer.sprite = s;
             }

@@ -241,9 +241,11 @@ public class Thunder : MonoBehaviour {
 		Instantiate(ThunderGroundFX, mHitPoint + new Vector3(0,2,0), Quaternion.identity);
 		
 		// Starts at index 1 so the first child, the sprite and overlay holder, is kept while the
-		// bolt meshes are destroyed.
+		// bolt meshes are destroyed, with the mesh and material made for each.
 		for (int index = 1; index < transform.childCount; ++index)
 		{
+			Destroy(transform.GetChild(index).GetComponent<MeshFilter>().mesh);
+			Destroy(transform.GetChild(index).renderer.material);
 			Destroy(transform.GetChild(index).gameObject);
 		}
 		resetted = true;

@@ -72,7 +72,7 @@ public class ThunderGroundHitController : MonoBehaviour {
             yield return new WaitForEndOfFrame();
             var temp = Mathf.FloorToInt(((timer / duration) * smokeFrames.Length) - 1);
             timer += Time.deltaTime;
-            if(temp != Mathf.FloorToInt(((timer / duration) * smokeFrames.Length) - 1)) {
+            if(timer < duration && temp != Mathf.FloorToInt(((timer / duration) * smokeFrames.Length) - 1)) {
                 currentFrame++;
                 sr.sprite = smokeFrames[currentFrame];
             }

@@ -16,7 +16,7 @@ public class ToggleGameObjectsOnTouch : MonoBehaviour, IReceiver {
 			{
 				// Each object is flipped from its own current state, so mixed states stay mixed
 				// after a toggle.
-				go.SetActive(!go.activeInHierarchy);
+				go.SetActive(!go.activeSelf);
 			}
 		}
     }	

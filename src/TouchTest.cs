@@ -75,8 +75,8 @@ public class TouchTest : MonoBehaviour {
                 //ドラッグで移動
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 float dist = 0;
-                Vector3 p = Vector3.zero;
-                // If the ray misses the plane, p stays at zero in x and z.
+                Vector3 p = currentObject.transform.position;
+                // If the ray misses the plane, the object stays where it is.
                 if( hPlane.Raycast(ray, out dist) ) {
                     p = ray.GetPoint(dist);
                 }
@@ -110,6 +110,6 @@ public class TouchTest : MonoBehaviour {
     }
 
     public bool IsTouchObject(GameObject obj) {
-        return Input.GetMouseButton(0) && obj == currentObject;
+        return Input.GetMouseButton(0) && currentObject && obj == currentObject.gameObject;
     }
 }

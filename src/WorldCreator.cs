@@ -350,8 +350,10 @@ public class WorldCreator : MonoBehaviour {
 					screenPos = RandomCircle (Vector3.zero, Random.Range(0.75f, bounds.extents.x));
 				}
 
-				// If every entry has been removed, generatedPool is empty, Range returns 0, and
-				// indexing it throws.
+				// Once every entry has been removed, the remaining cells stay empty.
+				if (generatedPool.Count == 0) {
+					return;
+				}
 				int index = UnityEngine.Random.Range(0, generatedPool.Count);
 
 				GameObject g = Instantiate(objectPool[generatedPool[index]], Vector3.zero, Quaternion.identity) as GameObject;

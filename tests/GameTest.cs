@@ -120,7 +120,7 @@ public abstract class GameTest : IDisposable
 		return Game.Scene.World.transform.Find(area).Cast<Transform>().Where(t => !t.GetComponent<Cloud>()).ToArray();
 	}
 
-	/// <summary>A pixel where a finger lands on the object (or one of its children), as the player sees it.</summary>
+	/// <summary>A pixel on the screen where a finger lands on the object (or one of its children), as the player sees it.</summary>
 	protected Vector2 PointOn(Component target)
 	{
 		Camera camera = Camera.main;
@@ -130,7 +130,7 @@ public abstract class GameTest : IDisposable
 			Vector3 p = b.min + Vector3.Scale(b.size, new Vector3(0.1f + 0.2f * (i % 5), 0.1f + 0.2f * (i / 5 % 5), 0.1f + 0.2f * (i / 25)));
 			Vector2 pixel = camera.WorldToScreenPoint(p);
 			RaycastHit hit;
-			if (Physics.Raycast(camera.ScreenPointToRay(pixel), out hit) && (hit.transform == target.transform || hit.transform.parent == target.transform)) return pixel;
+			if (pixel.x >= 0 && pixel.x <= Screen.width && pixel.y >= 0 && pixel.y <= Screen.height && Physics.Raycast(camera.ScreenPointToRay(pixel), out hit) && (hit.transform == target.transform || hit.transform.parent == target.transform)) return pixel;
 		}
 		throw new InvalidOperationException(target.name + " can't be touched");
 	}

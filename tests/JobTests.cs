@@ -106,9 +106,11 @@ public class JobTests : GameTest
 	{
 		LaunchPlayed();
 		Transform windmill = BuildWorldWith("OnFarmButton", "Windmill");
-		Game.Wait(5);
 		Transform sprite = windmill.Find("Sprite");
+		TapOn(windmill);
+		Game.Wait(5);
 		float height = sprite.localScale.y;
+		Assert.Equal(1, height, 3);
 		TapOn(windmill);
 		Assert.True(sprite.localScale.y > height);
 		Game.Wait(1);
@@ -154,9 +156,10 @@ public class JobTests : GameTest
 	{
 		LaunchPlayed();
 		Send("UIPanel", "OnFarmButton");
-		Game.Wait(1);
-		Assert.True(Game.Scene.World.transform.Find("_Outer").GetComponentInChildren<SpriteRenderer>().isVisible);
+		Game.Wait(4);
 		Cloud cloud = TouchableCloud(Cloud.Size.Medium, Cloud.Type.rain);
+		Transform first = Game.Scene.World.transform.Find("_Outer").GetComponentInChildren<SpriteRenderer>().transform.parent;
+		if (first != cloud.transform) first.position += new Vector3(0, 100, 0);
 		TapOn(cloud);
 		Game.Wait(0.5f);
 		Assert.True(cloud.GetComponentInChildren<ParticleSystem>().isPlaying);
@@ -169,6 +172,11 @@ public class JobTests : GameTest
 		LaunchPlayed();
 		Send("UIPanel", "OnFarmButton");
 		Transform sheep = GrownSheep();
+		for (int i = 0; i < 100 && sheep.GetComponent<Animator>().currentStateName != "man_walking_happy"; i++)
+		{
+			Game.Wait(0.2f);
+			sheep = Sheep().FirstOrDefault(t => t.GetComponent<DummySheepVR>() && t.GetComponent<Animator>().currentStateName == "man_walking_happy") ?? sheep;
+		}
 		Cloud cloud = TouchableCloud(Cloud.Size.Large, Cloud.Type.thunder);
 		cloud.transform.position = sheep.position + new Vector3(0, 3, 0);
 		TapOn(cloud);
@@ -176,6 +184,10 @@ public class JobTests : GameTest
 		Assert.True(sheep.Find("HitByThunder").gameObject.activeSelf);
 		Assert.Equal("sheep_LightningHitSounds", sheep.GetComponent<AudioSource>().lastOneShot.name);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<ThunderGroundHitController>());
+		// The player walks round to the other side: the walk that the strike cut short stays stopped.
+		Game.Scene.World.transform.Rotate(new Vector3(0, 180, 0));
+		Game.Wait(0.8f);
+		Assert.Equal("animation_landing", sheep.GetComponent<Animator>().currentStateName);
 	}
 
 	[Fact]
@@ -235,7 +247,7 @@ public class JobTests : GameTest
 	{
 		LaunchPlayed();
 		Send("UIPanel", "OnFarmButton");
-		Game.Wait(1);
+		Game.Wait(4);
 		Cloud cloud = TouchableCloud(Cloud.Size.Medium, Cloud.Type.rain);
 		Vector2 from = PointOn(cloud);
 		for (int i = 0; i <= 10; i++)
@@ -295,6 +307,9 @@ public class JobTests : GameTest
 			{
 				states.Add(t.GetComponent<Animator>().currentStateName);
 				turned |= t.localScale.x < 0;
+				if (!t.GetComponent<Animator>().currentStateName.Contains("eat")) continue;
+				Transform grass = WorldObjects().Where(g => g.name.StartsWith("Grass")).OrderBy(g => (g.localPosition - t.localPosition).magnitude).First();
+				Assert.Equal(Camera.main.WorldToScreenPoint(grass.position).x > Camera.main.WorldToScreenPoint(t.position).x, t.localScale.x < 0);
 			}
 			if (second == 2) Assert.True(clouds[0].transform.localPosition.x < cloudX);
 		}
@@ -361,6 +376,11 @@ public class JobTests : GameTest
 		Game.Wait(1);
 		Assert.Equal(new[] { "UIPanel" }, OpenPanels());
 		Assert.Contains("[Toast] No videos available right now. Please try again later.", Output);
+		// However often the requests were restarted, one loop asks again, after 3, 6, 12 and 24 seconds.
+		Recorder recorder = new Recorder();
+		InterstitialManager.Instance.AddDelegate(recorder, "MyAdcolony");
+		Game.Wait(30);
+		Assert.Equal(4, recorder.Heard.Count(h => h == "failed MyAdcolony"));
 		Launch();
 		Assert.Equal(10, SaveDataController.saveData.shots);
 	}

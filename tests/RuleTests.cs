@@ -102,6 +102,12 @@ public class RuleTests : GameTest
 		Assert.Equal(2, props.Count(t => t.name == "Lamp(Clone)"));
 		Assert.DoesNotContain(props, t => t.name == "Windmill(Clone)");
 		Assert.Equal(new[] { -1, 2, 1 }, world.InstancesPool_Big_Farm);
+
+		world.WeightsPool_Big_Farm = new List<int> { 0, 1, 0 };
+		Send("UIPanel", "OnFarmButton");
+		Game.Wait(0.1f);
+		Assert.Equal(new[] { "Lamp(Clone)", "Lamp(Clone)" }, WorldObjects().Where(t => !t.name.StartsWith("Sheep")).Select(t => t.name));
+		Assert.Equal(4, WorldObjects().Count(t => t.name.StartsWith("Sheep")));
 	}
 
 	[Fact]
