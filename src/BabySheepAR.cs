@@ -95,7 +95,7 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		// Negative start delays the grow-in: at twice real speed the timer reaches zero after 2.5
 		// to 4 seconds, and scale is zero until the tween curve lifts off.
 		SpawnTimer = Random.Range(-5f, -8f);
-		base.transform.localScale = Vector3.zero;
+		transform.localScale = Vector3.zero;
 		myShadow = myShadowObject.GetComponent<ShadowPositioner>();
 		mAnimator = GetComponent<Animator>();
 		StartCoroutine(Idle(0.1f));
@@ -108,7 +108,7 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		if (SpawnTimer <= 2.5f)
 		{
 			SpawnTimer += Time.deltaTime * 2f;
-			base.transform.localScale = Vector3.Scale(myFinalSize, new Vector3(Mathf.Sign(base.transform.localScale.x), 1f, 1f)) * WorldCreator.Instance.SpawnTween.Evaluate(SpawnTimer);
+			transform.localScale = Vector3.Scale(myFinalSize, new Vector3(Mathf.Sign(transform.localScale.x), 1f, 1f)) * WorldCreator.Instance.SpawnTween.Evaluate(SpawnTimer);
 		}
 	}
 
@@ -141,13 +141,13 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		// "Grass" wins.
 		if (Random.value < 0.5f)
 		{
-			Collider[] array = Physics.OverlapSphere(base.transform.position, 2.5f);
+			Collider[] hits = Physics.OverlapSphere(transform.position, 2.5f);
 			int i = 0;
-			while (i < array.Length && !(targetTransform != null))
+			while (i < hits.Length && targetTransform == null)
 			{
-				if (array[i].name.Contains("Grass"))
+				if (hits[i].name.Contains("Grass"))
 				{
-					targetTransform = array[i].transform;
+					targetTransform = hits[i].transform;
 				}
 				i++;
 			}
@@ -207,7 +207,7 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		// The target is stored in parent-local space, so it is converted to world space before
 		// projecting; the screen vector is then rotated by the camera roll so "right" means right
 		// on screen.
-		Vector3 v = Camera.main.WorldToScreenPoint(base.transform.parent.TransformPoint(myCurrentTarget)) - Camera.main.WorldToScreenPoint(base.transform.position);
+		Vector3 v = Camera.main.WorldToScreenPoint(transform.parent.TransformPoint(myCurrentTarget)) - Camera.main.WorldToScreenPoint(transform.position);
 		return Rotate(v, Camera.main.transform.eulerAngles.z).x > 0f;
 	}
 
@@ -233,12 +233,12 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 
 	public Vector2 Rotate(Vector2 v, float degrees)
 	{
-		float num = Mathf.Sin(degrees * Mathf.Deg2Rad);
-		float num2 = Mathf.Cos(degrees * Mathf.Deg2Rad);
+		float sin = Mathf.Sin(degrees * Mathf.Deg2Rad);
+		float cos = Mathf.Cos(degrees * Mathf.Deg2Rad);
 		float x = v.x;
 		float y = v.y;
-		v.x = num2 * x - num * y;
-		v.y = num * x + num2 * y;
+		v.x = cos * x - sin * y;
+		v.y = sin * x + cos * y;
 		return v;
 	}
 
@@ -246,7 +246,7 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 	{
 		// A negative x scale means the sprite is mirrored to face right; TurnAround flips this
 		// sign.
-		return Mathf.Sign(base.transform.localScale.x) < 0f;
+		return Mathf.Sign(transform.localScale.x) < 0f;
 	}
 
 	private bool SheepNotAlignedWithDirection()
@@ -265,18 +265,18 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		mAnimator.CrossFade("babybody_walk", 0.1f);
 		// Stops within 0.2 units (0.04 is 0.2 squared); at 0.4 units per second a step can't
 		// overshoot that radius.
-		while ((target - base.transform.localPosition).sqrMagnitude > 0.04f)
+		while ((target - transform.localPosition).sqrMagnitude > 0.04f)
 		{
 			if (SheepNotAlignedWithDirection())
 			{
 				yield return StartCoroutine(TurnAround());
 				mAnimator.CrossFade("babybody_walk", 0.1f);
 			}
-			Vector3 normalized = (target - base.transform.localPosition).normalized;
-			Vector3 vector = base.transform.localPosition + normalized * 0.4f * Time.deltaTime;
+			Vector3 direction = (target - transform.localPosition).normalized;
+			Vector3 point = transform.localPosition + direction * 0.4f * Time.deltaTime;
 			// Height is forced to zero, so walking also grounds the sheep.
-			vector.y = 0f;
-			base.transform.localPosition = vector;
+			point.y = 0f;
+			transform.localPosition = point;
 			yield return null;
 		}
 		MoveToTargetCoroutineRunning = false;
@@ -292,10 +292,10 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 	{
 		// Stand 0.75 units beside the grass on the side the sheep comes from, and 0.4 units
 		// further along z.
-		Vector3 vector = new Vector3((!(base.transform.localPosition.x < targetTransform.localPosition.x)) ? 0.75f : (-0.75f), 0f, 0.4f);
-		Vector3 vector2 = targetTransform.localPosition + vector;
-		vector2.y = 0f;
-		yield return StartCoroutine(MoveToTarget(vector2));
+		Vector3 offset = new Vector3(transform.localPosition.x < targetTransform.localPosition.x ? -0.75f : 0.75f, 0f, 0.4f);
+		Vector3 target = targetTransform.localPosition + offset;
+		target.y = 0f;
+		yield return StartCoroutine(MoveToTarget(target));
 		// Target is set to the grass itself so the facing check after arriving turns the sheep
 		// towards it.
 		myCurrentTarget = targetTransform.localPosition;
@@ -326,7 +326,7 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 			yield return null;
 		}
 		// The flip happens between the two halves of the turn animation, 0.25 s in.
-		base.transform.localScale = new Vector3(0f - base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
+		transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
 		mAnimator.CrossFade("babyanimation_turn_02", 0.1f);
 		t = 0f;
 		duration = 0.25f;
@@ -349,9 +349,9 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 	{
 		// Bounds are read from the core size every call, so a resized room takes effect on the
 		// next walk; positions are centred on the parent's origin.
-		mMinX = (0f - WorldCreator.core.size.x) / 2f;
+		mMinX = -WorldCreator.core.size.x / 2f;
 		mMaxX = WorldCreator.core.size.x / 2f;
-		mMinZ = (0f - WorldCreator.core.size.z) / 2f;
+		mMinZ = -WorldCreator.core.size.z / 2f;
 		mMaxZ = WorldCreator.core.size.z / 2f;
 		Vector3 position = new Vector3(Random.Range(mMinX, mMaxX), 0f, Random.Range(mMinZ, mMaxZ));
 		return position;
@@ -399,27 +399,27 @@ public class BabySheepAR : MonoBehaviour, IReceiver
 		if (carried)
 		{
 			// While carried, ease up to height 1 at a rate of 7 per second.
-			if (base.transform.localPosition.y < 1f)
+			if (transform.localPosition.y < 1f)
 			{
-				float y = Mathf.Lerp(base.transform.localPosition.y, 1f, Time.deltaTime * 7f);
-				base.transform.localPosition = new Vector3(base.transform.localPosition.x, y, base.transform.localPosition.z);
+				float y = Mathf.Lerp(transform.localPosition.y, 1f, Time.deltaTime * 7f);
+				transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
 			}
 		}
 		else
 		{
 			// Gravity builds speed while above ground; once at or below zero with speed left, the
 			// sheep is snapped to zero and speed reset.
-			if (base.transform.localPosition.y > 0f)
+			if (transform.localPosition.y > 0f)
 			{
 				fallSpeed += Time.deltaTime;
 			}
-			else if (base.transform.localPosition.y != 0f && fallSpeed != 0f)
+			else if (transform.localPosition.y != 0f && fallSpeed != 0f)
 			{
 				fallSpeed = 0f;
-				base.transform.localPosition = new Vector3(base.transform.localPosition.x, 0f, base.transform.localPosition.z);
+				transform.localPosition = new Vector3(transform.localPosition.x, 0f, transform.localPosition.z);
 			}
 			// With fallSpeed zero this subtracts nothing, so a grounded sheep stays put.
-			base.transform.localPosition -= new Vector3(0f, 10f * fallSpeed * Time.deltaTime, 0f);
+			transform.localPosition -= new Vector3(0f, 10f * fallSpeed * Time.deltaTime, 0f);
 		}
 	}
 

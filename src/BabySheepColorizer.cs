@@ -11,8 +11,7 @@ public class BabySheepColorizer : MonoBehaviour
 	private void Start()
 	{
 		float value = Random.value;
-		SpriteRenderer[] wool = Wool;
-		foreach (SpriteRenderer spriteRenderer in wool)
+		foreach (SpriteRenderer spriteRenderer in Wool)
 		{
 			// Roughly 10% dark, 20% gray, 70% white.
 			if (value > 0.9f)
