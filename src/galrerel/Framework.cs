@@ -102,15 +102,15 @@ namespace galrerel
 		                                       string defaultButtonText, Action defaultButtonAction,
 		                                       string cancelButtonText, Action cancelButtonAction)
 		{
-			int noHandle = 0;
-			int ctor = 0;
+			int receiverId = 0;
+			int eventId = 0;
 			
 			if(defaultButtonAction != null || cancelButtonAction != null)
 			{
-				// A receiver id and handle are registered only when at least one action exists;
+				// A receiver id and event id are registered only when at least one action exists;
 				// otherwise both stay 0, and the native dialog gets no callback target.
-				noHandle = miberen.LambdaReceiver.Instance.GetReceiverId();
-				ctor = miberen.LambdaReceiver.CreateReceiver((args, data) => 
+				receiverId = miberen.LambdaReceiver.Instance.GetReceiverId();
+				eventId = miberen.LambdaReceiver.CreateReceiver((args, data) => 
 				                                                {
 					// A missing result argument leaves -1, so neither action runs.
 					int result = -1;
@@ -134,9 +134,9 @@ namespace galrerel
 					);
 			}
 			
-			// The dialog is shown with both handles, 0 and 0 when no action was given, and the
+			// The dialog is shown with both ids, 0 and 0 when no action was given, and the
 			// button texts may be null.
-			sFrameworkClass.CallStatic("displaySystemDialog", noHandle, ctor, 
+			sFrameworkClass.CallStatic("displaySystemDialog", receiverId, eventId, 
 			                           title, message, 
 			                           defaultButtonText, cancelButtonText);
 		}
@@ -393,13 +393,13 @@ namespace galrerel
 		/// </param>
 		public static void HttpGetRequest(string url, Action<int, byte[]> completionCallback)
 		{
-			int noHandle = 0;
-			int ctor = 0;
+			int receiverId = 0;
+			int eventId = 0;
 			
 			if(completionCallback != null)
 			{
-				noHandle = miberen.LambdaReceiver.Instance.GetReceiverId();
-                ctor = miberen.LambdaReceiver.CreateReceiver((args, data) =>
+				receiverId = miberen.LambdaReceiver.Instance.GetReceiverId();
+                eventId = miberen.LambdaReceiver.CreateReceiver((args, data) =>
 				                                                {
 					// This assumes the native side always sends at least one argument; args[0] is
 					// read without a length check.
@@ -411,7 +411,7 @@ namespace galrerel
 			
 			// With no callback both ids are 0, and the request still runs, but its result is not
 			// delivered to managed code.
-			sFrameworkClass.CallStatic<string>("httpGetRequest", noHandle, ctor, url);
+			sFrameworkClass.CallStatic<string>("httpGetRequest", receiverId, eventId, url);
 		}
 		
 		/// <summary>
@@ -466,12 +466,12 @@ namespace galrerel
 		/// <param name='callback'> Optional, returns success and image path</param>
 		public static void SaveToGallery(Texture2D texture, string galleryName, string fileName, Action<bool, string> callback)
 		{
-			int noHandle = 0;
-			int ctor = 0;
+			int receiverId = 0;
+			int eventId = 0;
 			if(callback != null)
 			{
-				noHandle = miberen.LambdaReceiver.Instance.GetReceiverId();
-				ctor = miberen.LambdaReceiver.CreateReceiver((args, data) =>
+				receiverId = miberen.LambdaReceiver.Instance.GetReceiverId();
+				eventId = miberen.LambdaReceiver.CreateReceiver((args, data) =>
 				                                     {
 					// Success is signalled by the exact string "1"; any other value counts as
 					// failure.
@@ -488,7 +488,7 @@ namespace galrerel
 			// written.
 			if(!texture)
 			{
-				if(noHandle != 0) miberen.NativeMessageHandler.FireNativeCallback(noHandle, ctor, string.Empty, new string[] { "0", String.Empty });
+				if(receiverId != 0) miberen.NativeMessageHandler.FireNativeCallback(receiverId, eventId, string.Empty, new string[] { "0", String.Empty });
 				return;
 			}
 
@@ -518,7 +518,7 @@ namespace galrerel
 
 			// The callback fires synchronously once the file is written and the gallery scan has
 			// been requested.
-			if(noHandle != 0) miberen.NativeMessageHandler.FireNativeCallback(noHandle, ctor, string.Empty, new string[] { "1", path });
+			if(receiverId != 0) miberen.NativeMessageHandler.FireNativeCallback(receiverId, eventId, string.Empty, new string[] { "1", path });
 
 		}
 
@@ -531,12 +531,12 @@ namespace galrerel
 		/// <param name='callback'> Optional, returns success and image path</param>
 		public static void SaveToGallery(string inputFilePath, string galleryName, string outputFileName, Action<bool, string> callback)
 		{
-			int noHandle = 0;
-			int ctor = 0;
+			int receiverId = 0;
+			int eventId = 0;
 			if(callback != null)
 			{
-				noHandle = miberen.LambdaReceiver.Instance.GetReceiverId();
-				ctor = miberen.LambdaReceiver.CreateReceiver((args, data) =>
+				receiverId = miberen.LambdaReceiver.Instance.GetReceiverId();
+				eventId = miberen.LambdaReceiver.CreateReceiver((args, data) =>
 				                                     {
 					bool result = args[0].Equals("1");
 					string filePath = args[1];
@@ -569,7 +569,7 @@ namespace galrerel
 			
 			
 			// finally, invoke callback
-			if(noHandle != 0) miberen.NativeMessageHandler.FireNativeCallback(noHandle, ctor, string.Empty, new string[] { "1", outputDir });
+			if(receiverId != 0) miberen.NativeMessageHandler.FireNativeCallback(receiverId, eventId, string.Empty, new string[] { "1", outputDir });
 		}
 		
 		/// <summary>
@@ -580,7 +580,7 @@ namespace galrerel
 		/// <param name='imagePath'>Image path to a external storage directory file.</param>
 		public static void Share(string title, string message, string imagePath)
 		{
-            // Both handles are 0 here, so no completion callback is registered.
+            // Both ids are 0 here, so no completion callback is registered.
             sFrameworkClass.CallStatic("share", 0, 0, title, message, imagePath);
 		}
 		
@@ -608,15 +608,15 @@ namespace galrerel
 			
 			
 			// Post delete request on main thread
-			int noHandle = miberen.LambdaReceiver.Instance.GetReceiverId();
+			int receiverId = miberen.LambdaReceiver.Instance.GetReceiverId();
 			// The temporary image is deleted only when the native side fires this receiver; until
 			// then it must stay on disk for the share target to read.
-			int ctor = miberen.LambdaReceiver.CreateReceiver((args, data) =>
+			int eventId = miberen.LambdaReceiver.CreateReceiver((args, data) =>
 			                                                    { 
 				System.IO.File.Delete(filename);
 			},
 			true);
-            sFrameworkClass.CallStatic("share", noHandle, ctor, title, message, filename);
+            sFrameworkClass.CallStatic("share", receiverId, eventId, title, message, filename);
 		}
 		
 		/// <summary>
