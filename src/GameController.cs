@@ -32,7 +32,7 @@ public class GameController : MonoBehaviour
                 touch1Ray.origin.z - touch1Ray.direction.z * (touch1Ray.origin.y / touch1Ray.direction.y)
             );
 
-            float rayHitAngle = Mathf.Atan2((touch0RayHit - touch1RayHit).y, (touch0RayHit - touch1RayHit).x) * 180 / 3.1415927f;
+            float rayHitAngle = Mathf.Atan2((touch0RayHit - touch1RayHit).y, (touch0RayHit - touch1RayHit).x) * 180 / Mathf.PI;
             //calculate rotater
 
             if (!savedStartValue)

@@ -39,14 +39,13 @@ public class PluginManager : MonoBehaviour, DialogManager.Delegate, Interstitial
 
 
     private IEnumerator RequestAdCoroutine() {
-        bool true_ = true;
         bool _isAdReady = InterstitialManager.Instance.IsInterstitialReady("MyAdcolony");
         if (_isAdReady != adReady) {
             adReady = _isAdReady;
             UIPanel.Instance.ActivateWatchAdButton((bool)adReady);
         }
 
-        if (true_ != adReady) {
+        if (adReady != true) {
             InterstitialManager.Instance.RequestInterstitial("MyAdcolony");
         }
 

@@ -92,14 +92,14 @@ public class Thunder : MonoBehaviour {
 		lightningObject.transform.parent = transform;
 		lightningObject.transform.localPosition = Vector3.zero;
 		
-		MeshRenderer rendererdd = lightningObject.AddComponent<MeshRenderer>();
+		MeshRenderer lightningRenderer = lightningObject.AddComponent<MeshRenderer>();
 		
 		
-		MeshFilter filterdd = lightningObject.AddComponent<MeshFilter>();
+		MeshFilter lightningFilter = lightningObject.AddComponent<MeshFilter>();
 		
-		filterdd.mesh = mesh;
-		rendererdd.material = new Material(childSpriteRenderer.renderer.material);
-		rendererdd.material.mainTexture = texture;
+		lightningFilter.mesh = mesh;
+		lightningRenderer.material = new Material(childSpriteRenderer.renderer.material);
+		lightningRenderer.material.mainTexture = texture;
 		
 		// The sprite child is hidden once the bolt mesh has been copied from it.
 		childSpriteRenderer.gameObject.SetActive(false);

@@ -337,12 +337,12 @@ public class WorldCreator : MonoBehaviour {
 				Vector2 screenPos = Vector2.zero;
 
 				if ( !spawnInCircle ) {
-					float x1 = ((float)x + 0.075f) * bounds.size.x / gridSize.x;
-					float x2 = Random.Range( x1, ((float)x + 0.925f) * bounds.size.x / gridSize.x);
+					float x1 = (x + 0.075f) * bounds.size.x / gridSize.x;
+					float x2 = Random.Range( x1, (x + 0.925f) * bounds.size.x / gridSize.x);
 					float posX = x2 - bounds.extents.x;
 
-					float y1 = ((float)y + 0.075f) * bounds.size.z / gridSize.y;
-					float y2 = Random.Range( y1, ((float)y + 0.925f) * bounds.size.z / gridSize.y);
+					float y1 = (y + 0.075f) * bounds.size.z / gridSize.y;
+					float y2 = Random.Range( y1, (y + 0.925f) * bounds.size.z / gridSize.y);
 					float posY = y2 - bounds.extents.z;
 
 					screenPos = new Vector2(posX, posY);

@@ -39,8 +39,7 @@ public class InterstitialBackendMetaConfig : InterstitialConnector, Interstitial
 
 	public static void RegisterPlugin()
 	{
-		ModuleDescriptor module;
-		module = new ModuleDescriptor("metaconfig", new ModuleDescriptor.factoryFunc(InterstitialBackendMetaConfig.CreateBackend));
+		ModuleDescriptor module = new ModuleDescriptor("metaconfig", InterstitialBackendMetaConfig.CreateBackend);
 		PluginRegistry.RegisterModuleType(module, typeof(InterstitialManager));
 		PluginRegistry.RegisterPlugin(new PluginDescriptor("InterstitialdBackend-MetaConfig", "2.0.0", String.Empty));
 	}
@@ -162,10 +161,9 @@ public class InterstitialBackendMetaConfig : InterstitialConnector, Interstitial
 		}
 		else
 		{
-			// No platform could be selected, so the failure is reported with code 1.
-			int unknownError = 1;
+			// No platform could be selected, so the failure is reported as unknown.
 			NativeMessageHandler.FireNativeCallback(InterstitialManager.Instance.GetReceiverId(), (int)InterstitialManager.Event.OnFailedToReceive,
-				ModuleIdentifier, new string[] { unknownError.ToString() });
+				ModuleIdentifier, new string[] { ((int)InterstitialManager.Error.UNKNOWN).ToString() });
 		}
 	}
 
